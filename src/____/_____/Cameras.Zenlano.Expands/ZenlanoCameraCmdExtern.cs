@@ -21,7 +21,7 @@ public class ZenlanoCameraCmdExtern
 	public bool Init()
 	{
 		bool num = true;
-		num = ZenlanoCamSdk.ZenlanoCam_SetCommandExeCheck(check: true);
+		num = ZenlanoCamSdk.ZenlanoCam_SetCommandExeCheck(enable: true);
 		return num && ZenlanoCamSdk.ZenlanoCam_DriverInit();
 	}
 
@@ -355,7 +355,7 @@ public class ZenlanoCameraCmdExtern
 		bool flag;
 		if (index == 0)
 		{
-			flag = ZenlanoCamSdk.ZenlanoCam_SendVRoi((uint)index, enable: true, Top, Width);
+			flag = ZenlanoCamSdk.ZenlanoCam_SendVRoi((uint)index, Enable: true, Top, Width);
 		}
 		else
 		{
