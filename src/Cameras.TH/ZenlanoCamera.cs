@@ -20,6 +20,7 @@ namespace Cameras.Zenlano
 
         private ZenlanoCameraCmdExtern camera;
         private List<BandZone> zones = new List<BandZone>();
+        private ZenlanoCamSdk.USBDisconnectCallback disconnectCallback;
 
         public ZenlanoCamera(ICameraInfo senser, FigSpecInf inf) : base(senser, inf)
         {
@@ -41,6 +42,8 @@ namespace Cameras.Zenlano
             Console.WriteLine("OpenDevice");
             if (!this.camera.OpenDevice(cameraInfo.DeviceIndex))
                 throw new Exception(ResultErrorMessage(EnumResultErrorCode.OpenFailed));
+            disconnectCallback = () => ConnectionLost?.Invoke();
+            ZenlanoCamSdk.ZenlanoCam_RegisterDisconnectCallback(disconnectCallback);
             Console.WriteLine("SetBinningMode");
             if (!this.camera.SetBinningMode(ZenlanoCam_BinningMode.binningSum))
                 throw new Exception(ResultErrorMessage(EnumResultErrorCode.OpenFailed));
@@ -138,7 +141,7 @@ namespace Cameras.Zenlano
             Boolean ret = this.camera.GetFps(out float fps);
             if (!ret)
                 throw new Exception(ResultErrorMessage(EnumResultErrorCode.GetFailed));
-            ret = this.camera.GetFpsRange(out float min, out float max);
+            ret = this.camera.GetFpsRange(out float max, out float min);
             if (!ret)
                 throw new Exception(ResultErrorMessage(EnumResultErrorCode.GetFailed));
             fps = Math.Max(Math.Min(fps, max), min);
@@ -159,7 +162,7 @@ namespace Cameras.Zenlano
             Boolean ret = this.camera.GetExposureTime(out float time);
             if (!ret)
                 throw new Exception(ResultErrorMessage(EnumResultErrorCode.GetFailed));
-            ret = this.camera.GetExposureTimeRange(out float min, out float max);
+            ret = this.camera.GetExposureTimeRange(out float max, out float min);
             if (!ret)
                 throw new Exception(ResultErrorMessage(EnumResultErrorCode.GetFailed));
 
@@ -172,7 +175,7 @@ namespace Cameras.Zenlano
             Boolean ret = this.camera.GetGain(out int gain);
             if (!ret)
                 throw new Exception(ResultErrorMessage(EnumResultErrorCode.GetFailed));
-            ret = this.camera.GetGainRange(out int gainMin, out int gainMax);
+            ret = this.camera.GetGainRange(out int gainMax, out int gainMin);
             if (!ret)
                 throw new Exception(ResultErrorMessage(EnumResultErrorCode.GetFailed));
 
@@ -195,7 +198,7 @@ namespace Cameras.Zenlano
 
         public override Cameras.Parms.Samples GetSamples()
         {
-            Boolean ret = this.camera.GetWidthMax(out int x, out int width, out int inc, out int samplesMax);
+            Boolean ret = this.camera.GetWidthMax(out int x, out int samplesMax, out int width, out int inc);
             if (!ret)
                 throw new Exception(ResultErrorMessage(EnumResultErrorCode.GetFailed));
             ret = this.camera.GetWidth(out int samplesValue);
@@ -213,7 +216,7 @@ namespace Cameras.Zenlano
 
         public override Cameras.Parms.Bands GetBands()
         {
-            Boolean ret = this.camera.GetHeightMax(out int y, out int height, out int inc, out int heightMax);
+            Boolean ret = this.camera.GetHeightMax(out int y, out int heightMax, out int height, out int inc);
             if (!ret)
                 throw new Exception(ResultErrorMessage(EnumResultErrorCode.GetFailed));
             ret = this.camera.GetHeight(out int heightValue);
