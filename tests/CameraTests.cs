@@ -89,9 +89,13 @@ namespace Cameras.Zenlano.Tests
         }
 
         [Fact]
-        public void OpenThrowsTheFrameworkMessageWhenTheCameraIsGone()
+        public void OpenThrowsTheFrameworkMessageAndClosesWhatItOpened()
         {
             var info = new ZenlanoEnumerate().GetCameras()[0];
+            camera = new ZenlanoCamera(info, new FigSpecInf { BandStart = 1100, BandNumber = 100 });
+            Assert.Throws<Exception>(() => camera.OpenCamera());
+            Assert.False(new ZenlanoCameraCmdExtern(null).GetCameraInitStatus());
+
             SetEnv("CAMTH_DEVICES", "", 1);
             camera = new ZenlanoCamera(info, null);
             var ex = Assert.Throws<Exception>(() => camera.OpenCamera());
@@ -279,6 +283,11 @@ namespace Cameras.Zenlano.Tests
                 Assert.True(sdk.SetHRoi(40, 200));
                 Assert.False(sdk.SetHRoi(0, ZenlanoCamSdk.IMG_WIDTH + 2));
                 Assert.True(sdk.GetRoi(out int left, out int top, out int width, out int height));
+                Assert.Equal((40, 20, 200, 30), (left, top, width, height));
+                Assert.True(sdk.SetSampleBinning(EnumBinning.Bx2) && sdk.SetBandBinning(EnumBinning.Bx2));
+                sdk.SetHRoi(40, 200);
+                sdk.SetRoi(0, true, 20, 30);
+                Assert.True(sdk.GetHRoi(out left, out width) && sdk.GetVRoi(out top, out height));
                 Assert.Equal((40, 20, 200, 30), (left, top, width, height));
                 Assert.True(sdk.GetIsMulRoiMode());
                 Assert.True(sdk.SetRoi(1, true, 100, 10));

@@ -41,28 +41,34 @@ namespace Cameras.Zenlano
                 throw new Exception(ResultErrorMessage(EnumResultErrorCode.AttemptToOpenFailed));
             Console.WriteLine("OpenDevice");
             if (!this.camera.OpenDevice(cameraInfo.DeviceIndex))
-                throw new Exception(ResultErrorMessage(EnumResultErrorCode.OpenFailed));
+                throw OpenFailed();
             disconnectCallback = () => ConnectionLost?.Invoke();
             ZenlanoCamSdk.ZenlanoCam_RegisterDisconnectCallback(disconnectCallback);
             Console.WriteLine("SetBinningMode");
             if (!this.camera.SetBinningMode(ZenlanoCam_BinningMode.binningSum))
-                throw new Exception(ResultErrorMessage(EnumResultErrorCode.OpenFailed));
+                throw OpenFailed();
             Console.WriteLine("SetTriggerEnable");
             if (!this.camera.SetTriggerEnable(false))
-                throw new Exception(ResultErrorMessage(EnumResultErrorCode.OpenFailed));
+                throw OpenFailed();
             Console.WriteLine("SetSampleBinning");
             if (!this.camera.SetSampleBinning(EnumBinning.One))
-                throw new Exception(ResultErrorMessage(EnumResultErrorCode.OpenFailed));
+                throw OpenFailed();
             Console.WriteLine("SetBandBinning");
             if (!camera.SetBandBinning(EnumBinning.One))
-                throw new Exception(ResultErrorMessage(EnumResultErrorCode.OpenFailed));
+                throw OpenFailed();
             Console.WriteLine("GetHeightMax");
             this.camera.GetHeightMax(out int y, out int height, out int inc, out int heightMax);
             Console.WriteLine($"SetRoi e y{y} height{height}");
             if (!camera.SetRoi(0, true, y, height))
-                throw new Exception(ResultErrorMessage(EnumResultErrorCode.OpenFailed));
+                throw OpenFailed();
             Console.WriteLine("OpenCamera  Ok ");
             base.OpenCamera(param);
+        }
+
+        private Exception OpenFailed()
+        {
+            CloseCamera();
+            return new Exception(ResultErrorMessage(EnumResultErrorCode.OpenFailed));
         }
 
         public override void CloseCamera()

@@ -241,22 +241,12 @@ BOOL ZenlanoCam_SendRoi(unsigned left, unsigned top, unsigned width, unsigned he
     return fits(top, height, IMG_HEIGHT) && ZenlanoCam_SendHRoi(left, width) && ZenlanoCam_SendVRoi(0, 1, top, height);
 }
 
-/* Bound twice: (uint index, ref bool, ref uint top, ref uint height) for one ROI, (ref uint mode) for the ROI mode.
-   An index is below ROI_COUNT, a pointer is not; only the low 32 bits of an index are set. */
-BOOL ZenlanoCam_ReturnFidRoiInf(uintptr_t first, BOOL *enable, unsigned *top, unsigned *height)
+BOOL ZenlanoCam_ReturnFidRoiInf(unsigned index, BOOL *enable, unsigned *top, unsigned *height)
 {
-    unsigned index = (unsigned)first, mode = 0;
-    if (!ready())
+    if (!ready() || index >= ROI_COUNT)
         return 0;
-    if (index < ROI_COUNT) {
-        *enable = cam.roi[index].enable;
-        *top = cam.roi[index].top;
-        *height = cam.roi[index].height;
-        return 1;
-    }
-    for (int i = 0; i < ROI_COUNT; i++)
-        if (cam.roi[i].enable)
-            mode |= 2u << (2 * i); /* ZENLANO_FIDn_ROI_MASK */
-    *(unsigned *)first = mode == 2u ? 3u : mode; /* ZENLANO_NOR_ROI_MODE while only ROI 0 is on */
+    *enable = cam.roi[index].enable;
+    *top = cam.roi[index].top;
+    *height = cam.roi[index].height;
     return 1;
 }

@@ -324,8 +324,8 @@ public class ZenlanoCameraCmdExtern
 		uint Width = 0u;
 		uint Height = 0u;
 		bool result = ZenlanoCamSdk.ZenlanoCam_ReturnRoiInf(ref Left, ref Top, ref Width, ref Height);
-		top = (int)((long)(ulong)Top * (long)BandBinning);
-		height = (int)((long)(ulong)Height * (long)BandBinning);
+		top = (int)((long)(ulong)Top / (long)BandBinning);
+		height = (int)((long)(ulong)Height / (long)BandBinning);
 		return result;
 	}
 
@@ -343,8 +343,8 @@ public class ZenlanoCameraCmdExtern
 		uint Width = 0u;
 		uint Height = 0u;
 		bool result = ZenlanoCamSdk.ZenlanoCam_ReturnRoiInf(ref Left, ref Top, ref Width, ref Height);
-		left = (int)((long)(ulong)Left * (long)SampleBinning);
-		width = (int)((long)(ulong)Width * (long)SampleBinning);
+		left = (int)((long)(ulong)Left / (long)SampleBinning);
+		width = (int)((long)(ulong)Width / (long)SampleBinning);
 		return result;
 	}
 
@@ -385,8 +385,16 @@ public class ZenlanoCameraCmdExtern
 	public bool GetIsMulRoiMode()
 	{
 		uint CameraMode = 0u;
-		bool success = ZenlanoCamSdk.ZenlanoCam_ReturnFidRoiInf(ref CameraMode);
-		return 3 == CameraMode;
+		GetRoiNum(out var num);
+		for (int i = 0; i < num; i++)
+		{
+			if (GetRoi(i, out var enable, out var _, out var _) && enable)
+			{
+				CameraMode |= ZenlanoCamSdk.ZENLANO_FID0_ROI_MASK << 2 * i;
+			}
+		}
+		// only ROI 0 on: the SDK's ZENLANO_NOR_ROI_MODE
+		return ZenlanoCamSdk.ZENLANO_FID0_ROI_MASK == CameraMode;
 	}
 
 	public bool GetTriggerEnable(out bool enable)
