@@ -57,7 +57,7 @@ namespace Cameras.Zenlano
             if (!camera.SetBandBinning(EnumBinning.One))
                 throw OpenFailed();
             Console.WriteLine("GetHeightMax");
-            this.camera.GetHeightMax(out int y, out int height, out int inc, out int heightMax);
+            this.camera.GetHeightMax(out int y, out int height, out int heightMin, out int heightInc);
             Console.WriteLine($"SetRoi e y{y} height{height}");
             if (!camera.SetRoi(0, true, y, height))
                 throw OpenFailed();
@@ -204,13 +204,13 @@ namespace Cameras.Zenlano
 
         public override Cameras.Parms.Samples GetSamples()
         {
-            Boolean ret = this.camera.GetWidthMax(out int x, out int samplesMax, out int width, out int inc);
+            Boolean ret = this.camera.GetWidthMax(out int x, out int samplesMax, out int samplesMin, out int inc);
             if (!ret)
                 throw new Exception(ResultErrorMessage(EnumResultErrorCode.GetFailed));
             ret = this.camera.GetWidth(out int samplesValue);
             if (!ret)
                 throw new Exception(ResultErrorMessage(EnumResultErrorCode.GetFailed));
-            return new Samples((uint)samplesMax, (uint)width, (uint)inc, (uint)samplesValue);
+            return new Samples((uint)samplesMax, (uint)samplesMin, (uint)inc, (uint)samplesValue);
         }
 
         public override Cameras.Parms.BandBinning GetBandBinning()
@@ -222,13 +222,13 @@ namespace Cameras.Zenlano
 
         public override Cameras.Parms.Bands GetBands()
         {
-            Boolean ret = this.camera.GetHeightMax(out int y, out int heightMax, out int height, out int inc);
+            Boolean ret = this.camera.GetHeightMax(out int y, out int heightMax, out int heightMin, out int inc);
             if (!ret)
                 throw new Exception(ResultErrorMessage(EnumResultErrorCode.GetFailed));
             ret = this.camera.GetHeight(out int heightValue);
             if (!ret)
                 throw new Exception(ResultErrorMessage(EnumResultErrorCode.GetFailed));
-            return new Bands((uint)heightMax, (uint)height, (uint)inc, (uint)heightValue);
+            return new Bands((uint)heightMax, (uint)heightMin, (uint)inc, (uint)heightValue);
         }
 
         public override Cameras.Parms.BandROI GetBandROI()
@@ -236,20 +236,20 @@ namespace Cameras.Zenlano
             if (this.zones.Count == 0)
             {
                 this.camera.GetRoiNum(out int roinum);
-                this.camera.GetHeightMax(out int y, out int height, out int inc, out int heidhtMax);
-                int defaultHeight = height - Math.Max(0, inc);
+                this.camera.GetHeightMax(out int y, out int height, out int heightMin, out int heightInc);
+                int defaultHeight = height - Math.Max(0, heightMin);
                 for (int i = 0; i < roinum; i++)
                 {
                     this.camera.GetRoi(i, out bool enable, out int offset, out int size);
                     if (enable && size != height)
                     {
                         this.zones.Add(new BandZone(i, enable,
-                        new Integer(defaultHeight, 0, heidhtMax, offset), new Integer(height, inc, heidhtMax, size)));
+                        new Integer(defaultHeight, 0, heightInc, offset), new Integer(height, heightMin, heightInc, size)));
                     }
                     else
                     {
                         this.zones.Add(new BandZone(i, false,
-                        new Integer(defaultHeight, 0, heidhtMax, 0), new Integer(height, inc, heidhtMax, height)));
+                        new Integer(defaultHeight, 0, heightInc, 0), new Integer(height, heightMin, heightInc, height)));
                     }
                 }
             }

@@ -487,22 +487,22 @@ namespace Cameras.Zenlano.Expands
         // Every one 256
         public static ZenlanoCam_Device[] Ptr2Device(IntPtr p, uint cnt)
         {
-            IntPtr i = p;
-            ZenlanoCam_Device[] n = new ZenlanoCam_Device[cnt];
+            IntPtr start = p;
+            ZenlanoCam_Device[] devices = new ZenlanoCam_Device[cnt];
             if (cnt > 0)
             {
                 for (uint x = 0; x < cnt; x++)
                 {
-                    n[x].driverName = Marshal.PtrToStringAnsi(p);
+                    devices[x].driverName = Marshal.PtrToStringAnsi(p);
                     p = IncIntPtr(p,256);
-                    n[x].driverId = Marshal.PtrToStringAnsi(p);
+                    devices[x].driverId = Marshal.PtrToStringAnsi(p);
                     p = IncIntPtr(p, 256);
-                    n[x].driverType = Marshal.PtrToStringAnsi(p);
+                    devices[x].driverType = Marshal.PtrToStringAnsi(p);
                     p = IncIntPtr(p, 256);
                 }
             }
-            Marshal.FreeHGlobal(i);
-            return n;
+            Marshal.FreeHGlobal(start);
+            return devices;
         }
     }
 }
