@@ -20,9 +20,7 @@ public class ZenlanoCameraCmdExtern
 
 	public bool Init()
 	{
-		bool num = true;
-		num = ZenlanoCamSdk.ZenlanoCam_SetCommandExeCheck(enable: true);
-		return num && ZenlanoCamSdk.ZenlanoCam_DriverInit();
+		return ZenlanoCamSdk.ZenlanoCam_SetCommandExeCheck(enable: true) && ZenlanoCamSdk.ZenlanoCam_DriverInit();
 	}
 
 	public bool UnInit()
@@ -105,12 +103,12 @@ public class ZenlanoCameraCmdExtern
 		return GetVRoi(out var _, out height);
 	}
 
-	public bool GetWidthMax(out int x, out int widthMax, out int widthMin, out int heightInc)
+	public bool GetWidthMax(out int x, out int widthMax, out int widthMin, out int widthInc)
 	{
 		x = 0;
 		widthMin = 4;
 		widthMax = ZenlanoCamSdk.ZenlanoCam_ReturnMaxWidth();
-		heightInc = 2;
+		widthInc = 2;
 		return true;
 	}
 
@@ -178,12 +176,7 @@ public class ZenlanoCameraCmdExtern
 	public bool GetExposureTime(out float exposureTime)
 	{
 		exposureTime = 0f;
-		bool num = ZenlanoCamSdk.ZenlanoCam_ReturnExposureInf(ref exposureTime);
-		if (!num)
-		{
-			return false;
-		}
-		return num;
+		return ZenlanoCamSdk.ZenlanoCam_ReturnExposureInf(ref exposureTime);
 	}
 
 	public bool SetExposureTime(float exposureTime)
@@ -200,14 +193,9 @@ public class ZenlanoCameraCmdExtern
 
 	public bool GetExposureTimeRange(out float max, out float min)
 	{
-		max = 9.999999E+06f;
+		max = 9999999f;
 		min = 0f;
-		bool num = ZenlanoCamSdk.ZenlanoCam_ReturnMinExposureInf(ref min);
-		if (!num)
-		{
-			return false;
-		}
-		return num;
+		return ZenlanoCamSdk.ZenlanoCam_ReturnMinExposureInf(ref min);
 	}
 
 	public bool GetPixelFormats(out List<EnumPixelFormat> pixelFormats)
@@ -300,12 +288,12 @@ public class ZenlanoCameraCmdExtern
 		uint Top = 0u;
 		uint Width = 0u;
 		uint Height = 0u;
-		bool num = ZenlanoCamSdk.ZenlanoCam_ReturnRoiInf(ref Left, ref Top, ref Width, ref Height);
+		bool success = ZenlanoCamSdk.ZenlanoCam_ReturnRoiInf(ref Left, ref Top, ref Width, ref Height);
 		left = (int)Left / SampleBinning;
 		top = (int)Top / BandBinning;
 		width = (int)Width / SampleBinning;
 		height = (int)Height / BandBinning;
-		return num;
+		return success;
 	}
 
 	public bool SetRoi(int left, int top, int width, int height)
@@ -324,8 +312,8 @@ public class ZenlanoCameraCmdExtern
 		uint Width = 0u;
 		uint Height = 0u;
 		bool result = ZenlanoCamSdk.ZenlanoCam_ReturnRoiInf(ref Left, ref Top, ref Width, ref Height);
-		top = (int)((long)(ulong)Top / (long)BandBinning);
-		height = (int)((long)(ulong)Height / (long)BandBinning);
+		top = (int)(Top / BandBinning);
+		height = (int)(Height / BandBinning);
 		return result;
 	}
 
@@ -343,23 +331,23 @@ public class ZenlanoCameraCmdExtern
 		uint Width = 0u;
 		uint Height = 0u;
 		bool result = ZenlanoCamSdk.ZenlanoCam_ReturnRoiInf(ref Left, ref Top, ref Width, ref Height);
-		left = (int)((long)(ulong)Left / (long)SampleBinning);
-		width = (int)((long)(ulong)Width / (long)SampleBinning);
+		left = (int)(Left / SampleBinning);
+		width = (int)(Width / SampleBinning);
 		return result;
 	}
 
 	public bool SetRoi(int index, bool enable, int top, int height)
 	{
 		uint Top = (uint)(top * BandBinning);
-		uint Width = (uint)(height * BandBinning);
+		uint Height = (uint)(height * BandBinning);
 		bool flag;
 		if (index == 0)
 		{
-			flag = ZenlanoCamSdk.ZenlanoCam_SendVRoi((uint)index, Enable: true, Top, Width);
+			flag = ZenlanoCamSdk.ZenlanoCam_SendVRoi((uint)index, Enable: true, Top, Height);
 		}
 		else
 		{
-			flag = ZenlanoCamSdk.ZenlanoCam_SendVRoi((uint)index, enable, Top, Width);
+			flag = ZenlanoCamSdk.ZenlanoCam_SendVRoi((uint)index, enable, Top, Height);
 		}
 		return flag;
 	}
@@ -372,13 +360,12 @@ public class ZenlanoCameraCmdExtern
 
 	public bool GetRoi(int index, out bool enable, out int top, out int height)
 	{
-		bool flag = false;
 		enable = false;
 		uint Top = 0u;
-		uint Width = 0u;
-		flag = ZenlanoCamSdk.ZenlanoCam_ReturnFidRoiInf((uint)index, ref enable, ref Top, ref Width);
-		top = (int)((long)(ulong)Top / (long)BandBinning);
-		height = (int)((long)(ulong)Width / (long)BandBinning);
+		uint Height = 0u;
+		bool flag = ZenlanoCamSdk.ZenlanoCam_ReturnFidRoiInf((uint)index, ref enable, ref Top, ref Height);
+		top = (int)(Top / BandBinning);
+		height = (int)(Height / BandBinning);
 		return flag;
 	}
 
@@ -400,9 +387,9 @@ public class ZenlanoCameraCmdExtern
 	public bool GetTriggerEnable(out bool enable)
 	{
 		enable = false;
-		bool num = ZenlanoCamSdk.ZenlanoCam_ReturnTriggerInf(ref enable);
+		bool success = ZenlanoCamSdk.ZenlanoCam_ReturnTriggerInf(ref enable);
 		enable = !enable;
-		return num;
+		return success;
 	}
 
 	public void GetTriggerActivations(out List<EnumTriggerActivation> activations)
@@ -413,15 +400,15 @@ public class ZenlanoCameraCmdExtern
 		{
 			activations.Add(EnumTriggerActivation.TriggerActivation_RisingEdge);
 		}
-		if ((value & 0x10) == 16)
+		if ((value & 0x10) == 0x10)
 		{
 			activations.Add(EnumTriggerActivation.TriggerActivation_FallingEdge);
 		}
-		if ((value & 0x100) == 256)
+		if ((value & 0x100) == 0x100)
 		{
 			activations.Add(EnumTriggerActivation.TriggerActivation_LevelHigh);
 		}
-		if ((value & 0x1000) == 4096)
+		if ((value & 0x1000) == 0x1000)
 		{
 			activations.Add(EnumTriggerActivation.TriggerActivation_LevelLow);
 		}
@@ -480,11 +467,11 @@ public class ZenlanoCameraCmdExtern
 	{
 		binnings = new List<EnumBinning> { EnumBinning.Bx1 };
 		int ret_list = ZenlanoCamSdk.ZenlanoCam_ReturnBinningList();
-		if ((ret_list & 1) == 1 || (ret_list & 0x100) == 256 || (ret_list & 0x1000000) == 16777216)
+		if ((ret_list & 1) == 1 || (ret_list & 0x100) == 0x100 || (ret_list & 0x1000000) == 0x1000000)
 		{
 			binnings.Add(EnumBinning.Bx2);
 		}
-		if ((ret_list & 0x1000) == 4096 || (ret_list & 0x100000) == 1048576 || (ret_list & 0x10000000) == 268435456)
+		if ((ret_list & 0x1000) == 0x1000 || (ret_list & 0x100000) == 0x100000 || (ret_list & 0x10000000) == 0x10000000)
 		{
 			binnings.Add(EnumBinning.Bx4);
 		}
@@ -494,7 +481,7 @@ public class ZenlanoCameraCmdExtern
 	public bool GetBandBinning(out EnumBinning binning)
 	{
 		uint ret_bin = 0u;
-		bool num = ZenlanoCamSdk.ZenlanoCam_ReturnBinningVSizeInf(ref ret_bin);
+		bool success = ZenlanoCamSdk.ZenlanoCam_ReturnBinningVSizeInf(ref ret_bin);
 		switch (ret_bin)
 		{
 		case 1u:
@@ -514,18 +501,18 @@ public class ZenlanoCameraCmdExtern
 			BandBinning = 1;
 			break;
 		}
-		return num;
+		return success;
 	}
 
 	public bool GetSampleBinnings(out List<EnumBinning> binnings)
 	{
 		binnings = new List<EnumBinning> { EnumBinning.Bx1 };
 		int ret_list = ZenlanoCamSdk.ZenlanoCam_ReturnBinningList();
-		if ((ret_list & 0x10) == 16 || (ret_list & 0x100) == 256)
+		if ((ret_list & 0x10) == 0x10 || (ret_list & 0x100) == 0x100)
 		{
 			binnings.Add(EnumBinning.Bx2);
 		}
-		if ((ret_list & 0x10000) == 65536 || (ret_list & 0x1000000) == 16777216 || (ret_list & 0x10000000) == 268435456)
+		if ((ret_list & 0x10000) == 0x10000 || (ret_list & 0x1000000) == 0x1000000 || (ret_list & 0x10000000) == 0x10000000)
 		{
 			binnings.Add(EnumBinning.Bx4);
 		}
@@ -535,7 +522,7 @@ public class ZenlanoCameraCmdExtern
 	public bool GetSampleBinning(out EnumBinning binning)
 	{
 		uint ret_bin = 0u;
-		bool num = ZenlanoCamSdk.ZenlanoCam_ReturnBinningHSizeInf(ref ret_bin);
+		bool success = ZenlanoCamSdk.ZenlanoCam_ReturnBinningHSizeInf(ref ret_bin);
 		switch (ret_bin)
 		{
 		case 1u:
@@ -555,7 +542,7 @@ public class ZenlanoCameraCmdExtern
 			SampleBinning = 1;
 			break;
 		}
-		return num;
+		return success;
 	}
 
 	public bool SetSampleBinning(EnumBinning binning)
@@ -573,12 +560,12 @@ public class ZenlanoCameraCmdExtern
 			param = 4u;
 			break;
 		}
-		bool num = ZenlanoCamSdk.ZenlanoCam_SendBinningHSize(param);
-		if (num)
+		bool success = ZenlanoCamSdk.ZenlanoCam_SendBinningHSize(param);
+		if (success)
 		{
 			SampleBinning = (int)param;
 		}
-		return num;
+		return success;
 	}
 
 	public bool SetBandBinning(EnumBinning binning)
@@ -596,12 +583,12 @@ public class ZenlanoCameraCmdExtern
 			param = 4u;
 			break;
 		}
-		bool num = ZenlanoCamSdk.ZenlanoCam_SendBinningVSize(param);
-		if (num)
+		bool success = ZenlanoCamSdk.ZenlanoCam_SendBinningVSize(param);
+		if (success)
 		{
 			BandBinning = (int)param;
 		}
-		return num;
+		return success;
 	}
 
 	public bool SetBinningMode(ZenlanoCam_BinningMode mode = ZenlanoCam_BinningMode.binningSum)
@@ -647,8 +634,7 @@ public class ZenlanoCameraCmdExtern
 	public bool SetSampleDirection(EnumDirection direction)
 	{
 		bool param = direction == EnumDirection.DirectionReverse;
-		bool flag = ZenlanoCamSdk.ZenlanoCam_SendHFlip(param);
-		return flag;
+		return ZenlanoCamSdk.ZenlanoCam_SendHFlip(param);
 	}
 
 	public bool GetBandDirection(out EnumDirection direction)
@@ -662,14 +648,13 @@ public class ZenlanoCameraCmdExtern
 	public bool SetBandDirection(EnumDirection direction)
 	{
 		bool param = direction == EnumDirection.DirectionReverse;
-		bool flag = ZenlanoCamSdk.ZenlanoCam_SendVFlip(param);
-		return flag;
+		return ZenlanoCamSdk.ZenlanoCam_SendVFlip(param);
 	}
 
 	public bool GetCameraInitStatus()
 	{
 		bool init_flag = false;
-		bool flag = ZenlanoCamSdk.ZenlanoCam_ReturnCameraInitStatus(ref init_flag);
+		ZenlanoCamSdk.ZenlanoCam_ReturnCameraInitStatus(ref init_flag);
 		return init_flag;
 	}
 }
